@@ -147,15 +147,14 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (active == value)
+            if (active && !value)
             {
-                return;
+                foreach (Component component in components.Where(c => c.awoken))
+                {
+                    Engine.Call(component, "OnDisable");
+                }
             }
             active = value;
-            foreach (Component component in components.ToList().Where(c => c.awoken))
-            {
-                Engine.Call(component, value ? "OnEnable" : "OnDisable");
-            }
         }
     }
 
