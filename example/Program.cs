@@ -4,10 +4,8 @@
 using System;
 using System.Collections.Generic;
 using FMODUnity;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 if (args.Length != 3 || !Array.TrueForAll(args, arg => int.TryParse(arg, out _)))
 {
@@ -31,45 +29,29 @@ Engine.Scenes[0] = () =>
     {
         fmod.Set(field, new EventReference { Path = "event:/" + field });
     }
-    var title = new GameObject("TitleScene_GameManager").AddComponent<TitleScene_GameManager>();
+    var title = new GameObject("TitleScene_GameManager").AddComponent<TitleScene_GameManager>().Wire();
     title.Set("transitionObject", Transition());
-    title.bgmAudio = Audio("Title Music");
-    title.transitionAudio = Audio("Transition Sound");
+    title.bgmAudio.clip = new AudioClip { name = "Title Music" };
 };
 
-// A round (build index 1)
+// A round (build index 1): every text, image, material, win image, instruction and background that
+// GameUIManger names, and the arena
 Engine.Scenes[1] = () =>
 {
     // The timer comes first, so that the timer text shows its value of the same frame
     var timer = new GameObject("CountdownTimer").AddComponent<CountdownTimer>().Set("roundSeconds", RoundSeconds);
-    var ui = new GameObject("GameUIManger").AddComponent<GameUIManger>();
+    var ui = new GameObject("GameUIManger").AddComponent<GameUIManger>().Wire();
     ui.Set("countdownTimer", timer).Set("broadcastWinnerChannel", winnerChannel).Set("textHideTime", TextHideTime);
-    ui.roundDarkCover = new GameObject("Round Dark Cover");
-    ui.roundText = Text("Round Text", "ROUND");
-    ui.numberText = Text("Number Text", "");
-    ui.timerText = Text("Timer Text", "");
-    ui.scoreKeeper1 = new GameObject("Score Keeper 1").AddComponent<Image>();
-    ui.scoreKeeper2 = new GameObject("Score Keeper 2").AddComponent<Image>();
-    ui.scoreKeeper3 = new GameObject("Score Keeper 3").AddComponent<Image>();
-    ui.PlayerZeroRoundWinImage = new GameObject("Pink Round Win Image");
-    ui.PlayerOneRoundWinImage = new GameObject("Blue Round Win Image");
-    ui.scoreKeeperWhite = new Material { name = "white" };
-    ui.scoreKeeperPink = new Material { name = "pink" };
-    ui.scoreKeeperBlue = new Material { name = "blue" };
-    ui.round1Instructions = new GameObject("Round 1 Instructions");
-    ui.round2Instructions = new GameObject("Round 2 Instructions");
-    ui.round3Instructions = new GameObject("Round 3 Instructions");
-    ui.round1Background = new GameObject("Round 1 Background");
-    ui.round2Background = new GameObject("Round 2 Background");
-    ui.round3Background = new GameObject("Round 3 Background");
+    ui.roundText.text = "ROUND";
 
-    // The arena: walls round it, a shelter, a bubble spawner at its left edge and spike spawn points
+    // Walls round the arena, a shelter, a bubble spawner at its left edge and spike spawn points
     Box("Wall", 0f, 6f, 22f, 1f);
     Box("Wall", 0f, -6f, 22f, 1f);
     Box("Wall", -11f, 0f, 1f, 13f);
     Box("Wall", 11f, 0f, 1f, 13f);
     Box("Shelter", 6f, 3f, 2f, 1f);
-    GameObject bubble = Hidden("Bubble");
+    var bubble = new GameObject("Bubble");
+    bubble.SetActive(false);
     bubble.AddComponent<Bubble>().Set("sprites", new[] { new Sprite { name = "pink bubble" }, new Sprite { name = "blue bubble" }, new Sprite { name = "poison bubble" } });
     new GameObject("BubbleSpawner").AddComponent<BubbleSpawner>().Set("bubbleObject", bubble).Set("spawnInterval", 1f).transform.position = new Vector3(-9f, 0f, 0f);
     GameObject spike = Box("Spike", 0f, 0f, 1f, 1f);
@@ -84,21 +66,13 @@ Engine.Scenes[1] = () =>
     new GameObject("SpikeSpawner").AddComponent<SpikeSpawner>().Set("spikePrefab", spike).Set("spawners", spawnPoints);
 };
 
-// Result (build index 2)
+// Result (build index 2), its win images hidden until the script shows one
 Engine.Scenes[2] = () =>
 {
-    var result = new GameObject("ResultScene_GameManager").AddComponent<ResultScene_GameManager>();
-    result.playerZeroWinImage = Hidden("Pink Win Image");
-    result.playerOneWinImage = Hidden("Blue Win Image");
-    result.restartText = new GameObject("Restart Text");
-    result.surviveText = new GameObject("Survive Text");
-    result.playerZeroWinText = new GameObject("Pink Win Text");
-    result.playerOneWinText = new GameObject("Blue Win Text");
+    var result = new GameObject("ResultScene_GameManager").AddComponent<ResultScene_GameManager>().Wire();
+    result.playerZeroWinImage.SetActive(false);
+    result.playerOneWinImage.SetActive(false);
     result.Set("transitionObject", Transition());
-    result.bgmAudio = Audio("Result Music");
-    result.transitionAudio = Audio("Transition Sound");
-    result.pinkScoreText = Text("Pink Score Text", "");
-    result.blueScoreText = Text("Blue Score Text", "");
 };
 
 SceneManager.LoadScene(0);
@@ -143,13 +117,6 @@ GameObject Transition()
     return obj;
 }
 
-GameObject Hidden(string name)
-{
-    var obj = new GameObject(name);
-    obj.SetActive(false);
-    return obj;
-}
-
 GameObject Box(string tag, float x, float y, float width, float height)
 {
     var obj = new GameObject(tag) { tag = tag };
@@ -157,18 +124,4 @@ GameObject Box(string tag, float x, float y, float width, float height)
     obj.transform.position = new Vector3(x, y, 0f);
     obj.transform.localScale = new Vector3(width, height, 1f);
     return obj;
-}
-
-TextMeshProUGUI Text(string name, string text)
-{
-    var label = new GameObject(name).AddComponent<TextMeshProUGUI>();
-    label.text = text;
-    return label;
-}
-
-AudioSource Audio(string clip)
-{
-    var source = new GameObject(clip).AddComponent<AudioSource>();
-    source.clip = new AudioClip { name = clip };
-    return source;
 }

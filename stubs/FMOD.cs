@@ -17,25 +17,13 @@ namespace FMOD.Studio
     {
         internal string path;
 
-        public void start()
-        {
-            Say("start");
-        }
+        public void start() => Say("start");
 
-        public void stop(STOP_MODE mode)
-        {
-            Say("stop " + mode);
-        }
+        public void stop(STOP_MODE mode) => Say("stop " + mode);
 
-        public void release()
-        {
-            Say("release");
-        }
+        public void release() => Say("release");
 
-        public void setParameterByName(string name, float value)
-        {
-            Say($"set {name} = {value}");
-        }
+        public void setParameterByName(string name, float value) => Say($"set {name} = {value}");
 
         private void Say(string what)
         {
@@ -57,14 +45,8 @@ namespace FMODUnity
 
     public static class RuntimeManager
     {
-        public static EventInstance CreateInstance(EventReference eventReference)
-        {
-            return new EventInstance { path = eventReference.Path };
-        }
+        public static EventInstance CreateInstance(EventReference eventReference) => new EventInstance { path = eventReference.Path };
 
-        public static void PlayOneShot(EventReference eventReference, Vector3 position)
-        {
-            Console.WriteLine($"FMOD one-shot {eventReference.Path}");
-        }
+        public static void PlayOneShot(EventReference eventReference, Vector3 position) => Console.WriteLine($"FMOD one-shot {eventReference.Path}");
     }
 }

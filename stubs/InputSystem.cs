@@ -27,24 +27,14 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public void Disable()
-        {
-            enabled.Remove(this);
-        }
+        public void Disable() => enabled.Remove(this);
 
-        internal void Perform()
-        {
-            performed?.Invoke(new CallbackContext());
-        }
+        internal void Perform() => performed?.Invoke(new CallbackContext());
 
-        public struct CallbackContext
-        {
-        }
+        public struct CallbackContext { }
     }
 
-    public class InputActionReference : ScriptableObject
-    {
-    }
+    public class InputActionReference : ScriptableObject { }
 }
 
 namespace UnityEngine

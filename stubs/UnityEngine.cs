@@ -13,16 +13,12 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
-    {
-    }
+    public class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public HeaderAttribute(string header)
-        {
-        }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -30,10 +26,7 @@ namespace UnityEngine
     {
         public readonly Type type;
 
-        public RequireComponent(Type type)
-        {
-            this.type = type;
-        }
+        public RequireComponent(Type type) => this.type = type;
     }
 
 #pragma warning disable CS0660, CS0661
@@ -75,28 +68,20 @@ namespace UnityEngine
             Engine.destroys.Add((obj as GameObject, Time.time + t));
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            ((GameObject)target).kept = true;
-        }
+        // The components of type T on every active object.
+        public static T[] FindObjectsOfType<T>() => Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToArray();
+
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
     }
 #pragma warning restore CS0660, CS0661
 
-    public class ScriptableObject : Object
-    {
-    }
+    public class ScriptableObject : Object { }
 
-    public class Material : Object
-    {
-    }
+    public class Material : Object { }
 
-    public class Sprite : Object
-    {
-    }
+    public class Sprite : Object { }
 
-    public class AudioClip : Object
-    {
-    }
+    public class AudioClip : Object { }
 
     public class GameObject : Object
     {
@@ -127,7 +112,7 @@ namespace UnityEngine
             return (T)Add(typeof(T));
         }
 
-        private Component Add(Type type)
+        internal Component Add(Type type)
         {
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
@@ -135,15 +120,9 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public bool CompareTag(string other)
-        {
-            return tag == other;
-        }
+        public bool CompareTag(string other) => tag == other;
 
         public void SetActive(bool value)
         {
@@ -165,15 +144,9 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
-        }
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         // What the screen shows of this component.
         internal virtual string Shows => "";
@@ -195,10 +168,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        public void StartCoroutine(IEnumerator routine)
-        {
-            Engine.Resume(this, routine);
-        }
+        public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
     }
 
     public class Collider2D : Component
@@ -207,9 +177,7 @@ namespace UnityEngine
     }
 
     // Its box is centred on transform.position, with transform.localScale's x and y as its size.
-    public class BoxCollider2D : Collider2D
-    {
-    }
+    public class BoxCollider2D : Collider2D { }
 
     public enum CollisionDetectionMode2D
     {
@@ -233,15 +201,9 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void SetBool(string name, bool value)
-        {
-            bools[name] = value;
-        }
+        public void SetBool(string name, bool value) => bools[name] = value;
 
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     // No device plays sound here: each call prints what would be heard.
@@ -264,20 +226,14 @@ namespace UnityEngine
             Console.WriteLine($"Audio stop {clip?.name}");
         }
 
-        public void PlayOneShot(AudioClip oneShot)
-        {
-            Console.WriteLine($"Audio one-shot {oneShot.name}");
-        }
+        public void PlayOneShot(AudioClip oneShot) => Console.WriteLine($"Audio one-shot {oneShot.name}");
     }
 
     public class WaitForSeconds
     {
         internal readonly float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     public static class Time
@@ -289,38 +245,20 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
+        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 
-        public static void LogError(object message)
-        {
-            Console.WriteLine("Error: " + message);
-        }
+        public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
     public static class Mathf
     {
-        public static float Clamp01(float value)
-        {
-            return Math.Clamp(value, 0f, 1f);
-        }
+        public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
 
-        public static float Max(float a, float b)
-        {
-            return Math.Max(a, b);
-        }
+        public static float Max(float a, float b) => Math.Max(a, b);
 
-        public static int CeilToInt(float f)
-        {
-            return (int)Math.Ceiling(f);
-        }
+        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     }
 
     public static class Random
@@ -328,16 +266,10 @@ namespace UnityEngine
         private static readonly System.Random random = new System.Random();
 
         // The maximum is excluded.
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            return random.Next(minInclusive, maxExclusive);
-        }
+        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
 
         // The maximum is included.
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (maxInclusive - minInclusive) * random.Next(0x1000001) / 0x1000000;
-        }
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * random.Next(0x1000001) / 0x1000000;
     }
 
     public struct Vector3
@@ -362,10 +294,7 @@ namespace UnityEngine
         // As in Unity, a vector too short to normalise gives zero.
         public Vector3 normalized => Numerics.Length() > 1e-5f ? new Vector3(System.Numerics.Vector3.Normalize(Numerics)) : zero;
 
-        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-        {
-            return new Vector3(System.Numerics.Vector3.Reflect(inDirection.Numerics, inNormal.Numerics));
-        }
+        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) => new Vector3(System.Numerics.Vector3.Reflect(inDirection.Numerics, inNormal.Numerics));
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.Numerics + b.Numerics);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.Numerics - b.Numerics);
@@ -405,6 +334,28 @@ namespace UnityEngine
             return target;
         }
 
+        // Gives every public reference of a script an object, a component or a material of its own, named
+        // like the field, as a scene file would.
+        public static T Wire<T>(this T script)
+        {
+            foreach (FieldInfo field in typeof(T).GetFields())
+            {
+                if (field.FieldType == typeof(Material))
+                {
+                    field.SetValue(script, new Material { name = field.Name });
+                }
+                else if (field.FieldType == typeof(GameObject))
+                {
+                    field.SetValue(script, new GameObject(field.Name));
+                }
+                else if (typeof(Component).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(script, new GameObject(field.Name).Add(field.FieldType));
+                }
+            }
+            return script;
+        }
+
         public static void Run(float seconds)
         {
             for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++)
@@ -417,30 +368,21 @@ namespace UnityEngine
         {
             Time.time += Time.deltaTime;
             List<Component> all = objects.SelectMany(o => o.components).ToList();
-            foreach (Component c in all.Where(c => !c.awoken))
+            foreach (Component c in all.Where(c => !c.awoken && Running(c)))
             {
-                if (Running(c))
-                {
-                    c.awoken = true;
-                    Call(c, "Awake");
-                    Call(c, "OnEnable");
-                }
+                c.awoken = true;
+                Call(c, "Awake");
+                Call(c, "OnEnable");
             }
             Flush();
-            foreach (Component c in all.Where(c => c.awoken && !c.started))
+            foreach (Component c in all.Where(c => c.awoken && !c.started && Running(c)))
             {
-                if (Running(c))
-                {
-                    c.started = true;
-                    Call(c, "Start");
-                }
+                c.started = true;
+                Call(c, "Start");
             }
-            foreach (Component c in all.Where(c => c.started))
+            foreach (Component c in all.Where(c => c.started && Running(c)))
             {
-                if (Running(c))
-                {
-                    Call(c, "Update");
-                }
+                Call(c, "Update");
             }
             foreach (var coroutine in coroutines.ToList())
             {
@@ -459,10 +401,7 @@ namespace UnityEngine
         }
 
         // Each active object, with what it shows: text, material or sprite.
-        public static string Screen()
-        {
-            return string.Join("\n", objects.Where(o => o.activeSelf).Select(o => "  " + o.name + string.Concat(o.components.Select(c => c.Shows))));
-        }
+        public static string Screen() => string.Join("\n", objects.Where(o => o.activeSelf).Select(o => "  " + o.name + string.Concat(o.components.Select(c => c.Shows))));
 
         // Destroys every object, kept ones too, so that a test starts from an empty title scene.
         public static void Reset()
@@ -500,10 +439,7 @@ namespace UnityEngine
                 ?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        private static bool Running(Component c)
-        {
-            return !c.destroyed && c.gameObject.activeSelf;
-        }
+        private static bool Running(Component c) => !c.destroyed && c.gameObject.activeSelf;
 
         private static void Flush()
         {
@@ -576,15 +512,9 @@ namespace UnityEngine.SceneManagement
     {
         internal static int active;
 
-        public static Scene GetActiveScene()
-        {
-            return new Scene { buildIndex = active };
-        }
+        public static Scene GetActiveScene() => new Scene { buildIndex = active };
 
         // Destroys every object not kept by DontDestroyOnLoad and runs the builder registered for that index.
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Engine.Load(sceneBuildIndex);
-        }
+        public static void LoadScene(int sceneBuildIndex) => Engine.Load(sceneBuildIndex);
     }
 }
