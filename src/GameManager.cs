@@ -12,7 +12,7 @@ public class GameManager : MonoBehaviour
     // Round index 0 to 2; one winner a round: 0 player zero (pink), 1 player one (blue), anything
     // else a round not won
     private int round;
-    private int[] winnerList = { -1, -1, -1 };
+    private int[] winnerList;
 
     // Awake is called when the script instance is being loaded
     private void Awake()
@@ -21,6 +21,7 @@ public class GameManager : MonoBehaviour
         if (Instance == null)
         {
             Instance = this;
+            Initialize();
             // The round and winners must survive the loads from title to rounds to results.
             DontDestroyOnLoad(gameObject);
         }
@@ -40,7 +41,7 @@ public class GameManager : MonoBehaviour
         broadcastWinnerChannel.onEvent -= RecordWinner;
     }
 
-    // Back to round 0 with no round won
+    // Back to round 0 with no round won, which is also how the game starts
     public void Initialize()
     {
         round = 0;
