@@ -145,5 +145,7 @@ public class ResultScene_GameManager : MonoBehaviour
     {
         // Disable the input action map when the object is destroye
         inputActions.Disable();
+        // Dispose releases the actions and their handler, which would otherwise outlive the scene
+        inputActions.Dispose();
     }
 }

@@ -16,6 +16,11 @@ public class TitleSceneInputControl
         TitleScene.StartTransition.Disable();
     }
 
+    public void Dispose()
+    {
+        TitleScene.StartTransition.Dispose();
+    }
+
     public class TitleSceneActions
     {
         public readonly InputAction StartTransition = new InputAction("StartTransition", binding: "<Keyboard>/space");

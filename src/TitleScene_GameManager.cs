@@ -97,5 +97,7 @@ public class TitleScene_GameManager : MonoBehaviour
     {
         // Disable the input action map when the object is destroye
         inputActions.Disable();
+        // Dispose releases the actions and their handler, which would otherwise outlive the scene
+        inputActions.Dispose();
     }
 }

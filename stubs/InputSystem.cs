@@ -29,6 +29,13 @@ namespace UnityEngine.InputSystem
 
         public void Disable() => enabled.Remove(this);
 
+        // Releases the action: it is disabled and drops its handlers.
+        public void Dispose()
+        {
+            Disable();
+            performed = null;
+        }
+
         internal void Perform() => performed?.Invoke(new CallbackContext());
 
         public struct CallbackContext { }
