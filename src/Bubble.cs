@@ -70,7 +70,7 @@ public class Bubble : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // This bubble bounce off... ðŸ«§Ã—ðŸ«§
+        // This bubble bounce off... 🫧×🫧
         if (other.GetComponent<Bubble>() != null)
         {
             BounceOff(other);
