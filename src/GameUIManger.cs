@@ -83,7 +83,7 @@ public class GameUIManger : MonoBehaviour
     // Start method is called before the first frame update()
     void Start()
     {
-        IntializeUI();
+        InitializeUI();
     }
 
     void Update()
@@ -94,7 +94,7 @@ public class GameUIManger : MonoBehaviour
     }
 
 
-    private void IntializeUI()
+    private void InitializeUI()
     {
         // Load Round and win data
         currentRound = GameManager.Instance.GetRound();
