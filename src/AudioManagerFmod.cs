@@ -101,7 +101,7 @@ public class AudioManagerFmod : MonoBehaviour
         PlaySFX(pufferInflateSound);
     }
 
-    public void PlayShelterSOund()
+    public void PlayShelterSound()
     {
         PlaySFX(shelterSound);
     }

@@ -58,7 +58,7 @@ public class AudioTests : EngineTest
         {
             (fmod.PlayStartGame, "startSound"), (fmod.PlayBurstSound, "burstSound"), (fmod.PlayEnlargeSound, "enlargeSound"),
             (fmod.PlayShrinkSound, "shrinkSound"), (fmod.PlayBlueWinSound, "blueWinSound"), (fmod.PlayRedWinSound, "redWinSound"),
-            (fmod.PlayPufferInflateSound, "pufferInflateSound"), (fmod.PlayShelterSOund, "shelterSound"), (fmod.PlayTieSound, "tieSound"),
+            (fmod.PlayPufferInflateSound, "pufferInflateSound"), (fmod.PlayShelterSound, "shelterSound"), (fmod.PlayTieSound, "tieSound"),
         };
         foreach ((Action play, string field) in plays)
         {
