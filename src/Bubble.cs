@@ -54,7 +54,7 @@ public class Bubble : MonoBehaviour
     private Vector3 GetInitialDirection()
     {
         // Calculate the direction towards the middle of the screen.
-        Vector3 midScreenDirection = (new Vector3(0f, 0f, 0f) - transform.position).normalized;
+        Vector3 midScreenDirection = (Vector3.zero - transform.position).normalized;
 
         // Create a random rotation angle between -45 and 45 degrees.
         float angle = Random.Range(-45f, 45f);
